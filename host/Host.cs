@@ -32,7 +32,7 @@ public static class Host
         Engine.RunFrame(0.02f);
     }
 
-    static void Run(string line)
+    public static void Run(string line)
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0)

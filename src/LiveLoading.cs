@@ -38,7 +38,7 @@ public class LiveLoading : MonoBehaviour
             // LoadSceneAsync progress stops at 0.9 until activation. Dividing by 0.9 maps loading
             // onto 0 to 1.
             float progress = Mathf.Clamp01(operation.progress / 0.9f);
-            Slider.value = Mathf.FloorToInt(progress);     // if you don't want the decimals
+            Slider.value = progress;
 
             Debug.Log(progress);
             yield return null;

@@ -95,6 +95,7 @@ public class MainMenu : MonoBehaviour
 
     public void ShareBtn()
     {
+        Application.OpenURL("https://www.facebook.com/sharer/sharer.php?u=https://play.google.com/store/apps/details?id=" + Application.identifier);
     }
 
     public void FacebookBtn()

@@ -193,7 +193,6 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Clamp01(float value) { return Math.Clamp(value, 0f, 1f); }
-        public static int FloorToInt(float f) { return (int)Math.Floor(f); }
     }
 
     public static class QualitySettings
