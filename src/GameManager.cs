@@ -103,9 +103,8 @@ public class GameManager : MonoBehaviour {
         int Coins = PlayerPrefs.GetInt("Coins");
         Coins += 500;
         PlayerPrefs.SetInt("Coins", Coins);
-        // The next gameplay load reads this ID, so Levels needs an entry for every ID reachable by
-        // clearing.
-        PlayerPrefs.SetInt("LevelID", PlayerPrefs.GetInt("LevelID") + 1);
+        // The next gameplay load reads this ID; clearing the last level keeps it on the last level.
+        PlayerPrefs.SetInt("LevelID", Mathf.Min(PlayerPrefs.GetInt("LevelID") + 1, Levels.Length - 1));
         Time.timeScale = 0.0001f;
         ControlsPanel.SetActive(false);
         PlayerPrefs.SetInt("CoinsText", PlayerPrefs.GetInt("CoinsText") + 300);
@@ -123,7 +122,7 @@ public class GameManager : MonoBehaviour {
 
     public void RestartFunc()
     {
-        // Reloading re-reads LevelID, so after ClearFunc this loads the next level.
+        // Reloading re-reads LevelID, so after ClearFunc this loads the next level, or the last again.
         SceneManager.LoadScene("gameplay");
     }
 

@@ -64,6 +64,10 @@ public class GameplayTests : Round
         Run("NextLevelFunc", "frames 2");
         Assert.True(Shown("Level2") && !Shown("ClearPanel"));
         Assert.Equal(100, Position("Bike1(Clone)").z);
+        Play(17);
+        Run("ClearFunc", "RestartFunc", "frames 2");
+        Assert.Equal(17, Pref("LevelID"));
+        Assert.True(Shown("Level18") && Shown("Bike1(Clone)"));
     }
 
     [Fact]

@@ -25,6 +25,7 @@ public abstract class Round
         Advertisement.result = ShowResult.Finished;
         QualitySettings.SetQualityLevel(3);
         Console.SetOut(output);
+        Engine.objects.Clear();
         Host.Boot();
     }
 

@@ -193,6 +193,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Clamp01(float value) { return Math.Clamp(value, 0f, 1f); }
+        public static int Min(int a, int b) { return Math.Min(a, b); }
     }
 
     public static class QualitySettings
