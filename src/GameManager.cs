@@ -141,7 +141,7 @@ public class GameManager : MonoBehaviour {
 
     public void ReviveFunc()
     {
-        ShowRewardedVideoForSkiplevel();
+        ShowRewardedVideoForRevive();
     }
 
     public void NextLevelFunc()
@@ -194,13 +194,13 @@ public class GameManager : MonoBehaviour {
         SoundOnBtn.SetActive(true);
     }
 
-    void ShowRewardedVideoForSkiplevel()
+    void ShowRewardedVideoForRevive()
     {
 
         // Define the result handler callback
         ShowOptions options = new ShowOptions()
         {
-            resultCallback = SkipLevel
+            resultCallback = HandleShowResultForRevive
         };
 
         // Show the ad
@@ -211,7 +211,7 @@ public class GameManager : MonoBehaviour {
     /// Only a finished video revives. Skipped or failed results leave the failed panel and
     /// timeScale unchanged.
     /// </summary>
-    void SkipLevel(ShowResult result)
+    void HandleShowResultForRevive(ShowResult result)
     {
         if (result == ShowResult.Finished)
         {
