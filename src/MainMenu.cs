@@ -181,15 +181,15 @@ public class MainMenu : MonoBehaviour
         }
         else if (counter == 0)
         {
-            CarPriceText.text = "0" + "".ToString();
+            CarPriceText.text = "0";
         }
         else if (counter == 1)
         {
-            CarPriceText.text = "2000" + "".ToString();
+            CarPriceText.text = "2000";
         }
         else if (counter == 2)
         {
-            CarPriceText.text = "4000" + "".ToString();
+            CarPriceText.text = "4000";
         }
         // At index 0 the first bike stays shown. The final branch only runs for a negative
         // BikeNumber.
@@ -225,15 +225,15 @@ public class MainMenu : MonoBehaviour
             LockSystem();
             if (counter == 0)
             {
-                CarPriceText.text = "0" + "".ToString();
+                CarPriceText.text = "0";
             }
             else if (counter == 1)
             {
-                CarPriceText.text = "2000" + "".ToString();
+                CarPriceText.text = "2000";
             }
             else if (counter == 2)
             {
-                CarPriceText.text = "4000" + "".ToString();
+                CarPriceText.text = "4000";
             }
         }
     }
